@@ -1,0 +1,7 @@
+public enum ResourceTypes
+{
+    None,
+    Roccia,
+    Acqua,
+    Pianta
+}
