@@ -12,7 +12,7 @@ namespace UnityEngine
         public static int StringToHash(string name)
         {
             var hash = name.GetHashCode();
-            lock (Names) Names[hash] = name;
+            Names[hash] = name;
             return hash;
         }
 
@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public void SetBool(int id, bool value)
         {
-            lock (Names) SetBool(Names[id], value);
+            SetBool(Names[id], value);
         }
 
         public void SetTrigger(string name)

@@ -44,7 +44,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public bool useGravity = true;
         public Vector3 linearVelocity;
 
         public void AddForce(Vector3 force, ForceMode mode)
@@ -82,7 +81,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const float Gravity = -9.81f;
+        private const float Gravity = -9.81f;
 
         private static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
 
@@ -106,7 +105,7 @@ namespace UnityEngine
             var live = GameObject.Scene.Where(o => o.activeSelf).SelectMany(o => o.components).ToArray();
             foreach (var body in live.OfType<Rigidbody>())
             {
-                if (body.useGravity) body.linearVelocity.y += Gravity * seconds;
+                body.linearVelocity.y += Gravity * seconds;
                 var position = body.transform.position + body.linearVelocity * seconds;
                 if (position.y <= 0f)
                 {
