@@ -135,9 +135,14 @@ namespace UnityEngine
             return Euler(-MathF.Asin(f.y) * Mathf.Rad2Deg, MathF.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0f);
         }
 
+        private static float Dot(Quaternion a, Quaternion b)
+        {
+            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+        }
+
         public static float Angle(Quaternion a, Quaternion b)
         {
-            var dot = MathF.Min(MathF.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
+            var dot = MathF.Min(MathF.Abs(Dot(a, b)), 1f);
             return MathF.Acos(dot) * 2f * Mathf.Rad2Deg;
         }
 
@@ -146,7 +151,7 @@ namespace UnityEngine
             var angle = Angle(from, to);
             if (angle < 1e-3f || maxDegreesDelta >= angle) return to;
             var t = maxDegreesDelta / angle;
-            if (from.x * to.x + from.y * to.y + from.z * to.z + from.w * to.w < 0f) to = new Quaternion(-to.x, -to.y, -to.z, -to.w);
+            if (Dot(from, to) < 0f) to = new Quaternion(-to.x, -to.y, -to.z, -to.w);
             var theta = angle * Mathf.Deg2Rad / 2f;
             var a = MathF.Sin((1f - t) * theta) / MathF.Sin(theta);
             var b = MathF.Sin(t * theta) / MathF.Sin(theta);

@@ -90,8 +90,9 @@ namespace UnityEngine
         {
             hitInfo = default;
             var d = direction.normalized;
-            if (d.y >= 0f || origin.y < 0f || origin.y / -d.y > maxDistance) return false;
-            hitInfo = new RaycastHit { point = origin + d * (origin.y / -d.y), distance = origin.y / -d.y };
+            var distance = origin.y / -d.y;
+            if (d.y >= 0f || origin.y < 0f || distance > maxDistance) return false;
+            hitInfo = new RaycastHit { point = origin + d * distance, distance = distance };
             return true;
         }
 
