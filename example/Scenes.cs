@@ -19,6 +19,13 @@ public static class Scenes
     public static GameObject Pod;
     public static GameObject CameraRig;
 
+    // The event channels are assets: one each, kept across scene loads.
+    private static readonly VoidEventChannelSO OnPlayerDeath = ScriptableObject.CreateInstance<VoidEventChannelSO>();
+    private static readonly VoidEventChannelSO OnGameOver = ScriptableObject.CreateInstance<VoidEventChannelSO>();
+    private static readonly VoidEventChannelSO OnPodCreating = ScriptableObject.CreateInstance<VoidEventChannelSO>();
+    private static readonly VoidEventChannelSO OnCorrectResourceCollected = ScriptableObject.CreateInstance<VoidEventChannelSO>();
+    private static readonly PickupResourceEventChannelSO OnDeliveringResource = ScriptableObject.CreateInstance<PickupResourceEventChannelSO>();
+
     static Scenes()
     {
         SceneManager.sceneLoaded += (scene, mode) => Build(scene.buildIndex);
@@ -60,12 +67,6 @@ public static class Scenes
             return;
         }
 
-        var onPlayerDeath = ScriptableObject.CreateInstance<VoidEventChannelSO>();
-        var onGameOver = ScriptableObject.CreateInstance<VoidEventChannelSO>();
-        var onPodCreating = ScriptableObject.CreateInstance<VoidEventChannelSO>();
-        var onCorrectResourceCollected = ScriptableObject.CreateInstance<VoidEventChannelSO>();
-        var onDeliveringResource = ScriptableObject.CreateInstance<PickupResourceEventChannelSO>();
-
         UI = new GameObject("UIManager").AddComponent<UIManager>();
         UI.Interact = Panel("Interact", false);
         UI.InstruzioniStep1 = Panel("InstruzioniStep1", false);
@@ -77,11 +78,11 @@ public static class Scenes
 
         Game = new GameObject("GameManager").AddComponent<GameManager>();
         Game.UIManager = UI;
-        Game.OnPlayerDeath = onPlayerDeath;
-        Game.OnGameOver = onGameOver;
-        Game.OnPodCreating = onPodCreating;
-        Game.OnCorrectResourceCollected = onCorrectResourceCollected;
-        Game.OnDeliveringResource = onDeliveringResource;
+        Game.OnPlayerDeath = OnPlayerDeath;
+        Game.OnGameOver = OnGameOver;
+        Game.OnPodCreating = OnPodCreating;
+        Game.OnCorrectResourceCollected = OnCorrectResourceCollected;
+        Game.OnDeliveringResource = OnDeliveringResource;
 
         Player = Place("Player", Vector3.zero, "Player", 0f);
         var input = Player.AddComponent<PlayerInputEvents>();
@@ -100,8 +101,8 @@ public static class Scenes
             var movement = Player.AddComponent<ThirdPersonMovement>();
             Set(movement, "cameraTransform", CameraRig.transform);
             movement.audioManager = audio;
-            movement.OnPlayerDeath = onPlayerDeath;
-            movement.OnGameOver = onGameOver;
+            movement.OnPlayerDeath = OnPlayerDeath;
+            movement.OnGameOver = OnGameOver;
         }
         else if (Controller == nameof(PlayerMovement))
         {
@@ -118,12 +119,12 @@ public static class Scenes
             movement.Animation = Player.AddComponent<PlayerAnimation>();
             movement.Animation.anim = animator;
             movement.audioManager = audio;
-            movement.OnPlayerDeath = onPlayerDeath;
-            movement.OnGameOver = onGameOver;
+            movement.OnPlayerDeath = OnPlayerDeath;
+            movement.OnGameOver = OnGameOver;
         }
 
         var health = Player.AddComponent<Health>();
-        health.OnPlayerDeath = onPlayerDeath;
+        health.OnPlayerDeath = OnPlayerDeath;
         var healthManager = Player.AddComponent<HealthManager>();
         healthManager.audioManager = audio;
         healthManager.UIManager = UI;
@@ -135,18 +136,18 @@ public static class Scenes
         resources.UIManager = UI;
         resources.GameManager = Game;
         resources.AudioManager = audio;
-        resources.OnPodCreating = onPodCreating;
-        resources.OnDeliveringResource = onDeliveringResource;
-        resources.OnCorrectResourceCollected = onCorrectResourceCollected;
-        Player.AddComponent<PlayerManager>().OnPlayerDeath = onPlayerDeath;
+        resources.OnPodCreating = OnPodCreating;
+        resources.OnDeliveringResource = OnDeliveringResource;
+        resources.OnCorrectResourceCollected = OnCorrectResourceCollected;
+        Player.AddComponent<PlayerManager>().OnPlayerDeath = OnPlayerDeath;
 
         Pod = Place("Pod", new Vector3(4f, 0f, 4f), "Pod", 1.5f);
         Pod.AddComponent<Animator>();
         var pod = Pod.AddComponent<Pod>();
         pod.uIManager = UI;
         pod.audioManager = audio;
-        pod.OnPodCreating = onPodCreating;
-        pod.OnDeliveringResource = onDeliveringResource;
+        pod.OnPodCreating = OnPodCreating;
+        pod.OnDeliveringResource = OnDeliveringResource;
         Place("PodTable", new Vector3(6f, 0f, 0f), "PodTable", 1f);
 
         Place("Roccia", new Vector3(4f, 0f, -4f), "Untagged", 1f).AddComponent<Resource>().Type = ResourceTypes.Roccia;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 
 public class CraftingTests
@@ -12,7 +13,7 @@ public class CraftingTests
     [Fact]
     public void AtThePodInteractBuildsIt()
     {
-        Play.Load(2);
+        Play.Restart();
         Play.MoveTo(4f, 2.5f);
         Assert.True(Scenes.UI.Interact.activeSelf);
         Play.Interact();
@@ -25,7 +26,7 @@ public class CraftingTests
     [Fact]
     public void EachResourceInTurnIsCollectedAndDeliveredAndTheThirdEndsTheGame()
     {
-        Play.Load(2);
+        Play.Restart();
         BuildPod();
         var steps = new (float X, float Z, string Sound, ResourceTypes Next, GameObject Instructions)[]
         {
@@ -49,12 +50,13 @@ public class CraftingTests
     }
 
     [Fact]
-    public void OnlyTheCurrentStepsResourceIsOfferedAndAWrongOneDoesNotAdvance()
+    public void OnlyTheCurrentStepsResourceIsOfferedAndOnlyOnceCollectedAndAtTheTableIsItDelivered()
     {
         Play.Load(2);
         Play.MoveTo(4f, -4f);
         Assert.False(Scenes.UI.Interact.activeSelf);
         BuildPod();
+        Play.MoveTo(4f, -4f);
         Play.MoveTo(0f, -6f);
         Assert.False(Scenes.UI.Interact.activeSelf);
 
@@ -63,5 +65,24 @@ public class CraftingTests
         Scenes.Game.OnDeliveringResource.RaiseEvent(ResourceTypes.Acqua);
         Assert.Equal(ResourceTypes.Roccia, Scenes.Game.CurrentResourceToCollect);
         Assert.False(Scenes.UI.InstruzioniStep2.activeSelf);
+
+        // Collected, then pressed away from the table: nothing; held at the table: delivered once.
+        Play.MoveTo(4f, -4f);
+        Play.Interact();
+        Play.MoveTo(6f, 0f);
+        Play.MoveTo(0f, 0f);
+        Assert.False(Scenes.UI.Interact.activeSelf);
+        Play.Interact();
+        Assert.Equal(ResourceTypes.Roccia, Scenes.Game.CurrentResourceToCollect);
+        var deliveries = 0;
+        UnityAction<ResourceTypes> count = resource => deliveries++;
+        Scenes.Game.OnDeliveringResource.OnEventRaised += count;
+        Play.MoveTo(6f, 0f);
+        Play.Press("<Keyboard>/e");
+        Play.Frames(0.1f);
+        Play.Press("<Keyboard>/e", 0f);
+        Scenes.Game.OnDeliveringResource.OnEventRaised -= count;
+        Assert.Equal(1, deliveries);
+        Assert.Equal(ResourceTypes.Acqua, Scenes.Game.CurrentResourceToCollect);
     }
 }

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 
 public class HealthTests
@@ -83,7 +85,13 @@ public class HealthTests
         Play.MoveTo(0f, 6f);
         Play.Frames(2.2f);
         Assert.Equal(0f, Play.Health.CurrentHealth);
+        var gameThread = Environment.CurrentManagedThreadId;
+        var diedOffThread = false;
+        UnityAction died = () => diedOffThread |= Environment.CurrentManagedThreadId != gameThread;
+        Scenes.Game.OnPlayerDeath.OnEventRaised += died;
         Assert.True(Play.Until(() => Play.Flag(Scenes.Player, "Morto")));
+        Scenes.Game.OnPlayerDeath.OnEventRaised -= died;
+        Assert.False(diedOffThread);
 
         var dead = Play.Player.position;
         Play.Press("<Gamepad>/leftStick", 0f, 1f);

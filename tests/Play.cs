@@ -23,6 +23,16 @@ static class Play
         Scenes.Load(index, controller);
     }
 
+    // Back to the menu from a game, and into a new one.
+    public static void Restart()
+    {
+        Load(2);
+        Scenes.UI.ReturnToMenu();
+        Frames(0.04f);
+        Scenes.Menu.StartClick();
+        Frames(0.04f);
+    }
+
     public static void Frames(float seconds)
     {
         for (var t = 0f; t < seconds; t += Engine.FixedStep) Engine.Frame(Engine.FixedStep);

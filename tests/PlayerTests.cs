@@ -29,6 +29,9 @@ public class PlayerTests
         Assert.Equal(4f, Walk().Distance, 0.2f);
         Assert.True(Play.Flag(Scenes.Player, "Corsa"));
         Assert.Equal("runSoundSource", Play.Playing("runSoundSource"));
+        Assert.Null(Play.Playing("walkSoundSource"));
+        Play.Press("<Keyboard>/leftShift", 0f);
+        Assert.Null(Play.Playing("runSoundSource"));
 
         Play.Press("<Gamepad>/leftStick", 0f, 0f);
         Assert.Equal(0f, Walk().Distance, 0.001f);
@@ -68,10 +71,17 @@ public class PlayerTests
         Play.Press("<Keyboard>/leftShift");
         Assert.Equal(3f, Walk().Distance, 0.1f);
         Assert.True(Play.Flag(Scenes.Player, "Corsa"));
+        Assert.Null(Play.Playing("walkSoundSource"));
         Play.Press("<Keyboard>/leftShift", 0f);
+        Assert.Null(Play.Playing("runSoundSource"));
+
+        // Sprint held while standing: no run, and no sound.
+        Play.Press("<Keyboard>/leftShift");
         Play.Press("<Gamepad>/leftStick", 0f, 0f);
         Assert.Equal(0f, Walk().Distance, 0.001f);
         Assert.False(Play.Flag(Scenes.Player, "Camminata") || Play.Flag(Scenes.Player, "Corsa"));
+        Assert.Null(Play.Playing("runSoundSource"));
+        Play.Press("<Keyboard>/leftShift", 0f);
 
         Play.Press("<Keyboard>/space");
         Play.Press("<Keyboard>/space", 0f);
@@ -92,12 +102,12 @@ public class PlayerTests
         Play.Frames(0.1f);
         Assert.True(movement.Grounded);
 
-        // Right and back at once: the two turns cancel, and the player walks to its own back right.
-        Play.Press("<Gamepad>/leftStick", 1f, -1f);
+        // Forward walks straight ahead, where the player faces.
+        Play.Press("<Gamepad>/leftStick", 0f, 1f);
         Play.Frames(1f);
         var (distance, direction) = Walk();
         Assert.Equal(1f, distance, 0.1f);
-        Assert.Equal(new Vector3(-1f, 0f, -1f).normalized, direction);
+        Assert.Equal(Vector3.right, direction);
         Play.Press("<Gamepad>/leftStick", 0f, 0f);
 
         Play.Press("<Keyboard>/space");

@@ -41,12 +41,18 @@ public class UITests
         Assert.True(Scenes.UI.InstruzioniStep3.activeSelf);
 
         Assert.True(Play.Quits(Scenes.UI.ExitClick));
+        Play.Press("<Keyboard>/escape");
+        Play.Press("<Keyboard>/escape", 0f);
         Scenes.UI.CreditsClick();
         Play.Frames(0.04f);
         Assert.Equal(1, Play.Scene);
+        Assert.Equal(1f, Time.timeScale);
         Play.Load(2);
+        Play.Press("<Keyboard>/escape");
+        Play.Press("<Keyboard>/escape", 0f);
         Scenes.UI.ReturnToMenu();
         Play.Frames(0.04f);
         Assert.Equal(0, Play.Scene);
+        Assert.Equal(1f, Time.timeScale);
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
+            CheckDestroyed();
             _parameters[name] = value;
         }
 

@@ -10,6 +10,11 @@ public class PlayerManager : MonoBehaviour
         OnPlayerDeath.OnEventRaised += PlayerDeath;
     }
 
+    void OnDestroy()
+    {
+        OnPlayerDeath.OnEventRaised -= PlayerDeath;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -17,6 +17,12 @@ public class Pod : MonoBehaviour
         anim = GetComponent<Animator>();
     }
 
+    void OnDestroy()
+    {
+        OnPodCreating.OnEventRaised -= CreatePod;
+        OnDeliveringResource.OnEventRaised -= ResourceDelivered;
+    }
+
     private void CreatePod()
     {
         anim.SetBool("Pod", true);

@@ -117,7 +117,7 @@ public class PlayerMovement : MonoBehaviour
     private void Look()
     {
         _characterController.transform.Rotate(Vector3.up * _input.moveVector.x * (100.0f * Time.deltaTime));
-        _characterController.transform.Rotate(Vector3.up * _input.moveVector.y * (100.0f * Time.deltaTime));
+        _characterController.transform.Rotate(Vector3.up * _input.lookVector.x * (100.0f * Time.deltaTime));
     }
 
     private void GroundedCheck()

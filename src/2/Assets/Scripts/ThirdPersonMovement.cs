@@ -65,6 +65,11 @@ public class ThirdPersonMovement : MonoBehaviour
         OnPlayerDeath.OnEventRaised += DisableMovementAfterDeath;
     }
 
+    void OnDestroy()
+    {
+        OnPlayerDeath.OnEventRaised -= DisableMovementAfterDeath;
+    }
+
     
     // Update is called once per frame
     void Update()
@@ -132,16 +137,18 @@ public class ThirdPersonMovement : MonoBehaviour
     {
         if (_hasAnimator)
         {
-           if (_input.isSprintPressed)
+           if (_input.isSprintPressed && _input.moveVector != Vector2.zero)
             {
                 _anim.SetBool("Corsa", true);
                 _anim.SetBool("Camminata", false);
+                audioManager.StopWalkEffect();
                 audioManager.PlayRunEffect();
             }
             else if(_input.moveVector != Vector2.zero && !_input.isSprintPressed)
             {
                 _anim.SetBool("Corsa", false);
                 _anim.SetBool("Camminata", true);
+                audioManager.StopRunEffect();
                 audioManager.PlayWalkEffect();
             }
             else if (_input.moveVector == Vector2.zero)

@@ -31,6 +31,13 @@ public class GameManager : MonoBehaviour
         OnDeliveringResource.OnEventRaised += ResourceDelivered;
     }
 
+    void OnDestroy()
+    {
+        OnGameOver.OnEventRaised -= EndGame;
+        OnPodCreating.OnEventRaised -= CreatePod;
+        OnDeliveringResource.OnEventRaised -= ResourceDelivered;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -74,11 +74,13 @@ public class UIManager : MonoBehaviour
 
     public void ReturnToMenu()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(0, LoadSceneMode.Single);
     }
 
     public void CreditsClick()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(1, LoadSceneMode.Single);
     }
 

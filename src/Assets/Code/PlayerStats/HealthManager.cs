@@ -15,6 +15,7 @@ public class HealthManager : MonoBehaviour
     private Health _health;
 
     private Timer _timer;
+    private int _ticks;
 
     public GameObject Linea1;
     public GameObject Linea2;
@@ -26,7 +27,8 @@ public class HealthManager : MonoBehaviour
     {
         _health = GetComponent<Health>();
         _timer = new Timer(1000);
-        _timer.Elapsed += HandleHealth;
+        // The timer ticks on a pool thread: it only counts, and Update handles each tick on the main thread.
+        _timer.Elapsed += (source, e) => System.Threading.Interlocked.Increment(ref _ticks);
         _timer.AutoReset = true;
         _timer.Enabled = true;
     }
@@ -34,6 +36,12 @@ public class HealthManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        while (_ticks > 0)
+        {
+            System.Threading.Interlocked.Decrement(ref _ticks);
+            HandleHealth(this, null);
+        }
+
         if (_health.CurrentHealth <= 75 && _health.CurrentHealth > 50)
         {
             Linea1.SetActive(false);
@@ -148,5 +156,10 @@ public class HealthManager : MonoBehaviour
         {
             _isPlayerInSafeZone = false;
         }
+    }
+
+    void OnDestroy()
+    {
+        _timer.Dispose();
     }
 }

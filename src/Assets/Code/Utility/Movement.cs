@@ -37,6 +37,11 @@ public class Movement : MonoBehaviour
         OnPlayerDeath.OnEventRaised += DisableMovementAfterDeath;
     }
 
+    void OnDestroy()
+    {
+        OnPlayerDeath.OnEventRaised -= DisableMovementAfterDeath;
+    }
+
     private void Update()
     {
         if (_isPlayerDead)
@@ -81,12 +86,14 @@ public class Movement : MonoBehaviour
             if (_inputActions.isSprintPressed)
             {
                 Animation.Run();
+                audioManager.StopWalkEffect();
                 audioManager.PlayRunEffect();
             }
             else
             {
                 Animation.StopRun();
                 Animation.Walk();
+                audioManager.StopRunEffect();
                 audioManager.PlayWalkEffect();
             }
         }

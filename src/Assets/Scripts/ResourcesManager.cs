@@ -31,12 +31,18 @@ public class ResourcesManager : MonoBehaviour
         OnCorrectResourceCollected.OnEventRaised += ResourceCollected;
     }
 
+    void OnDestroy()
+    {
+        OnCorrectResourceCollected.OnEventRaised -= ResourceCollected;
+    }
+
     // Update is called once per frame
     void Update()
     {
         if (_inputActions.isInteractPressed && canInteract)
         {
             UIManager.Interact.SetActive(false);
+            canInteract = false;
             Debug.Log("INTERACT");
             
             if (GameManager.PodCreated == false && isInteractingPod)
@@ -47,7 +53,7 @@ public class ResourcesManager : MonoBehaviour
             }
             if (isInteractingPodTable)
             {
-                OnDeliveringResource.RaiseEvent(currentResourceNearBy);//the resource is ditected and will be used for the game
+                OnDeliveringResource.RaiseEvent(currentResourceNearByCollected ? currentResourceNearBy : ResourceTypes.None);//the resource is ditected and will be used for the game
                 currentResourceNearBy = ResourceTypes.None;
             }
             else if (isInteractingResources)
@@ -116,6 +122,12 @@ public class ResourcesManager : MonoBehaviour
         }
         
         if (other.gameObject.tag.Equals("Pod"))
+        {
+            canInteract = false;
+            UIManager.Interact.SetActive(false);
+        }
+
+        if (other.gameObject.tag.Equals("PodTable"))
         {
             canInteract = false;
             UIManager.Interact.SetActive(false);
