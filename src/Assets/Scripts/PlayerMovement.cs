@@ -104,8 +104,7 @@ public class PlayerMovement : MonoBehaviour
     private Vector3 GetMovement(Vector3 inputDirection, float speed)
     {
         // Get Movement Speed
-        var movement = inputDirection.normalized * (speed * Time.deltaTime);
-        return movement;
+        return inputDirection.normalized * (speed * Time.deltaTime);
     }
     
     private float GetCurrentSpeed()
