@@ -121,13 +121,7 @@ public class ResourcesManager : MonoBehaviour
             canInteract = false;
         }
         
-        if (other.gameObject.tag.Equals("Pod"))
-        {
-            canInteract = false;
-            UIManager.Interact.SetActive(false);
-        }
-
-        if (other.gameObject.tag.Equals("PodTable"))
+        if (other.gameObject.tag.Equals("Pod") || other.gameObject.tag.Equals("PodTable"))
         {
             canInteract = false;
             UIManager.Interact.SetActive(false);
